@@ -106,6 +106,12 @@ public static class Level
         victory.Music.clip = new AudioClip { name = "Theme" };
         victory.Music.Play();
         victory.Victory = new AudioClip { name = "Victory" };
+
+        // The player stands on the ground.
+        var ground = Make("Ground");
+        ground.tag = "Ground";
+        ground.AddComponent<BoxCollider2D>();
+        Host.Contact(player, ground, true);
     }
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("unknown name: " + name);

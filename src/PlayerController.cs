@@ -27,6 +27,9 @@ public class PlayerController : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D col)
     {
+        if (col.gameObject.CompareTag("Ground"))
+            grounded = true;
+
         if (col.gameObject.CompareTag("NPC"))
         {
             // Lines are appended, so touching the same NPC again before leaving duplicates them.
@@ -39,6 +42,9 @@ public class PlayerController : MonoBehaviour
 
     private void OnCollisionExit2D(Collision2D col2)
     {
+        if (col2.gameObject.CompareTag("Ground"))
+            grounded = false;
+
         if (col2.gameObject.CompareTag("NPC"))
         {
             dialogos.Clear();

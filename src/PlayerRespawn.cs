@@ -80,14 +80,12 @@ public class PlayerRespawn : MonoBehaviour
         }
     }
 
-    public void PlayerDamaged()
+    public void PlayerDamaged(float enemyPosX)
     {
         // Hits landing while the invincibility counter is still running are ignored.
         if (invincibilityCounter <= 0)
         {
-            // Passes the player's own x, so Mathf.Sign gets zero and KnockBack applies no
-            // horizontal push.
-            SendMessage("KnockBack", transform.position.x);
+            SendMessage("KnockBack", enemyPosX);
             Instantiate(HitSound);
             life -= 1;
             CheckLife();

@@ -43,7 +43,7 @@ public class SoldierAttack : MonoBehaviour
         {
             Debug.Log("Player Damaged");
             // Touching the soldier hurts the player.
-            col3.transform.GetComponent<PlayerRespawn>().PlayerDamaged();
+            col3.transform.GetComponent<PlayerRespawn>().PlayerDamaged(transform.position.x);
         }
     }
 

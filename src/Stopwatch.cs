@@ -18,8 +18,7 @@ public class Stopwatch : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Nothing stops it at zero, so the display continues into negative numbers.
-        timeStart -= Time.deltaTime;
+        timeStart = Mathf.Max(timeStart - Time.deltaTime, 0f);
         timer.text = Mathf.Round(timeStart).ToString();
     }
 }

@@ -22,12 +22,34 @@ public class LevelTests
     [Fact]
     public void HoldingRightOrLeftRunsUpToMaxSpeedFacingThatWay()
     {
+        Run("right 2");
+        Assert.Equal(2f * 0.75f + 2f, Velocity().x);
         Run("right 20");
         Assert.Equal(5f, Velocity().x);
         Assert.True(Find("Player").transform.position.x > 3f);
         Run("left 20");
         Assert.Equal(-5f, Velocity().x);
         Assert.Equal(-1f, Find("Player").transform.localScale.x);
+    }
+
+    [Fact]
+    public void SpaceJumpsOnlyFromTheGround()
+    {
+        Run("leave Player Ground", "key Space", "wait 0.1");
+        Assert.Null(Find("JumpSound(Clone)"));
+        Assert.Equal(0f, Velocity().y);
+        Run("touch Player Ground", "key Space", "wait 0.1");
+        Assert.NotNull(Find("JumpSound(Clone)"));
+        Assert.Equal(6.5f, Velocity().y);
+    }
+
+    [Theory]
+    [InlineData(0, -1f)]
+    [InlineData(40, 1f)]
+    public void AHitKnocksThePlayerAwayFromTheSoldier(int framesRight, float side)
+    {
+        Run($"right {framesRight}", "wait 1", "touch Player Soldier");
+        Assert.Equal(side * 6.5f, Velocity().x, 2);
     }
 
     [Fact]
@@ -128,10 +150,12 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheCountdownShowsTheRemainingWholeSeconds()
+    public void TheCountdownShowsTheRemainingWholeSecondsDownToZero()
     {
         Run("wait 1");
         Assert.Equal("299", Shown("Clock"));
+        Run("wait 301");
+        Assert.Equal("0", Shown("Clock"));
     }
 
     [Fact]
