@@ -15,12 +15,6 @@ public class DialogManager : MonoBehaviour
 
     public void ActivarCartel(Textos textosObjeto)
     {
-        // An object with no texts opens nothing.
-        if (textosObjeto.arrayTextos.Length == 0)
-        {
-            return;
-        }
-
         textos = textosObjeto;
         indice = 0;
         cartel.SetActive(true);

@@ -24,6 +24,7 @@ public class PlayerController : MonoBehaviour
     private Rigidbody2D rb2d;
     private Animator anim;
     private bool jump;
+    private bool talking;
 
     private void OnCollisionEnter2D(Collision2D col)
     {
@@ -48,6 +49,7 @@ public class PlayerController : MonoBehaviour
         if (col2.gameObject.CompareTag("NPC"))
         {
             dialogos.Clear();
+            chat.SetActive(false);
         }
     }
 
@@ -83,6 +85,7 @@ public class PlayerController : MonoBehaviour
         if (chat.activeInHierarchy)
         {
             ActivateMovement = false;
+            talking = true;
 
             if (Input.GetKeyDown(KeyCode.S))
             {
@@ -106,9 +109,12 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        // Any closing of the chat elsewhere, such as on room exit, restores movement here.
-        if (!chat.activeInHierarchy)
+        // Any closing of the chat elsewhere, such as on room exit, restores movement and the first
+        // line here, once.
+        if (!chat.activeInHierarchy && talking)
         {
+            talking = false;
+            ID = 0;
             ActivateMovement = true;
         }
 

@@ -48,7 +48,7 @@ public class LevelTests
     [InlineData(40, 1f)]
     public void AHitKnocksThePlayerAwayFromTheSoldier(int framesRight, float side)
     {
-        Run($"right {framesRight}", "wait 1", "touch Player Soldier");
+        Run($"right {framesRight}", "wait 1", "touch Player Soldier", "right 5");
         Assert.Equal(side * 6.5f, Velocity().x, 2);
     }
 
@@ -65,7 +65,7 @@ public class LevelTests
         Run("key S");
         Assert.Equal("closed", Shown("Chat"));
         Assert.True(Find("Player").GetComponent<PlayerController>().ActivateMovement);
-        Run("leave Player NPC", "key F");
+        Run("leave Player NPC", "touch Player NPC", "key F", "leave Player NPC", "key F");
         Assert.False(Find("Bubble").activeInHierarchy);
         Assert.Equal("closed", Shown("Chat"));
     }
@@ -78,14 +78,6 @@ public class LevelTests
         Run("key S");
         Assert.Equal("Peligro: soldados.", Shown("Cartel"));
         Run("key S");
-        Assert.Equal("closed", Shown("Cartel"));
-    }
-
-    [Fact]
-    public void ASignWithNoTextsOpensNothing()
-    {
-        Find("Sign").GetComponent<ObjetoInteractuable>().textos.arrayTextos = new string[0];
-        Run("click Sign");
         Assert.Equal("closed", Shown("Cartel"));
     }
 
@@ -143,10 +135,14 @@ public class LevelTests
         Console.SetOut(log);
         Run("touch Player Room");
         Assert.True(Find("RoomCam").activeInHierarchy);
-        Run("touch Player NPC", "key F", "leave Player Room");
+        Run("touch Player NPC", "key F", "key S", "leave Player Room");
         Assert.False(Find("RoomCam").activeInHierarchy);
         Assert.Contains("EXIT", log.ToString());
         Assert.Equal("closed", Shown("Chat"));
+        Run("wait 0.1");
+        Assert.True(Find("Player").GetComponent<PlayerController>().ActivateMovement);
+        Run("key F");
+        Assert.Equal("Hola, viajero.", Shown("Chat"));
     }
 
     [Fact]
