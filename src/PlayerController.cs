@@ -41,12 +41,12 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    private void OnCollisionExit2D(Collision2D col2)
+    private void OnCollisionExit2D(Collision2D col)
     {
-        if (col2.gameObject.CompareTag("Ground"))
+        if (col.gameObject.CompareTag("Ground"))
             grounded = false;
 
-        if (col2.gameObject.CompareTag("NPC"))
+        if (col.gameObject.CompareTag("NPC"))
         {
             dialogos.Clear();
             chat.SetActive(false);

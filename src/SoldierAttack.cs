@@ -37,13 +37,13 @@ public class SoldierAttack : MonoBehaviour
         Destroy(gameObject);
     }
 
-    private void OnCollisionEnter2D(Collision2D col3)
+    private void OnCollisionEnter2D(Collision2D col)
     {
-        if (col3.transform.CompareTag("Player"))
+        if (col.transform.CompareTag("Player"))
         {
             Debug.Log("Player Damaged");
             // Touching the soldier hurts the player.
-            col3.transform.GetComponent<PlayerRespawn>().PlayerDamaged(transform.position.x);
+            col.transform.GetComponent<PlayerRespawn>().PlayerDamaged(transform.position.x);
         }
     }
 
