@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Each job of the scripts, played through the example's level with typed commands.
+/// Each feature of the scripts, played through the example's level with typed commands.
 /// </summary>
 public class LevelTests
 {
